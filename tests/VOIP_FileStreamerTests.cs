@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Diagnostics;
 using System.IO;
 using System.Linq;
 using System.Threading;
@@ -23,18 +24,19 @@ public class VOIP_FileStreamerTests
         }
     }
 
-    private List<(byte[] data, int number, float position)> Stream(float start, List<FILESTREAMERSTATE> states)
+    private List<(byte[] data, int number, float position, long ms)> Stream(Action<VOIP_FileStreamer> start, List<FILESTREAMERSTATE> states)
     {
-        var packets = new List<(byte[], int, float)>();
+        var packets = new List<(byte[], int, float, long)>();
+        var watch = Stopwatch.StartNew();
         var idle = new ManualResetEventSlim();
         var streamer = new VOIP_FileStreamer(new StandInAudio(), new AudioID(7, 1, 1), path);
-        streamer.OnFileStreamerNewData += (sender, aid, data, number, position) => packets.Add((data, number, position));
+        streamer.OnFileStreamerNewData += (sender, aid, data, number, position) => packets.Add((data, number, position, watch.ElapsedMilliseconds));
         streamer.OnFileStreamerStateChange += (sender, aid, state) =>
         {
             states.Add(state);
             if (state == FILESTREAMERSTATE.IDLE) { idle.Set(); }
         };
-        streamer.StartStreaming(start);
+        start(streamer);
         Assert.True(idle.Wait(5000));
         return packets;
     }
@@ -43,7 +45,7 @@ public class VOIP_FileStreamerTests
     public void StreamsTheSamplesInNumberedPackets()
     {
         var states = new List<FILESTREAMERSTATE>();
-        var packets = Stream(0, states);
+        var packets = Stream(streamer => streamer.StartStreaming(0), states);
 
         Assert.Equal(new[] { 4000, 4000, 2000 }, packets.Select(p => p.data.Length));
         Assert.Equal(new[] { 0, 1, 2 }, packets.Select(p => p.number));
@@ -55,9 +57,29 @@ public class VOIP_FileStreamerTests
     [Fact]
     public void StartsAtTheGivenWholeSample()
     {
-        var packets = Stream(0.5f, new List<FILESTREAMERSTATE>());
+        var packets = Stream(streamer => streamer.StartStreaming(0.5f), new List<FILESTREAMERSTATE>());
 
         Assert.Equal(samples.Skip(5000), packets.SelectMany(p => p.data));
+    }
+
+    [Fact]
+    public void StartingAgainWhileStreamingOrStoppingKeepsOneRealTimeStream()
+    {
+        var restarts = new Action<VOIP_FileStreamer>[]
+        {
+            streamer => { streamer.StartStreaming(0); streamer.StartStreaming(0); },
+            streamer => { streamer.StartStreaming(0); streamer.Stop(); streamer.StartStreaming(0); },
+        };
+        foreach (var restart in restarts)
+        {
+            var states = new List<FILESTREAMERSTATE>();
+            var packets = Stream(restart, states);
+
+            Assert.Equal(samples, packets.SelectMany(p => p.data));
+            Assert.Equal(new[] { 0, 1, 2 }, packets.Select(p => p.number));
+            Assert.All(packets.Skip(1).Zip(packets, (next, previous) => next.ms - previous.ms), gap => Assert.True(gap >= 100));
+            Assert.Equal(new[] { FILESTREAMERSTATE.STREAMING, FILESTREAMERSTATE.IDLE }, states);
+        }
     }
 
     [Fact]

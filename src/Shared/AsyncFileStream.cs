@@ -166,11 +166,15 @@ namespace Shared
 
             if (timer != null)
             {
-                timer.Dispose();
+                // Waits for a timer flush already running, so its buffers are written before
+                // the stream closes.
+                using (var flushed = new ManualResetEvent(false))
+                {
+                    if (timer.Dispose(flushed)) { flushed.WaitOne(); }
+                }
             }
 
-            // Writes whatever was queued before closing; a timer callback already running can
-            // still race with this.
+            // Writes whatever was queued before closing.
             Flush();
 
             if (stream != null)
@@ -189,7 +193,15 @@ namespace Shared
 
         ~AsyncFileStream()
         {
-            Dispose();
+            // The inner stream may already be finalized; an exception here would end the process.
+            try
+            {
+                Dispose();
+            }
+            catch (Exception ex)
+            {
+                FileLog.Error("AsyncFileStream finalizer: " + ex);
+            }
         }
 
         /// <summary>

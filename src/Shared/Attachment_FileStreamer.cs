@@ -18,6 +18,7 @@ namespace Shared
 		private ushort packetCounter;
 
 		private bool IsStreaming;
+		private Thread streamerThread;
 
 		private byte[] data;
 		private bool isPermanent;
@@ -84,7 +85,7 @@ namespace Shared
 			using (var attachmentReader = attachment.CreateAttachmentFileReader(filePath))
 			{
 				data = new byte[attachmentReader.Length];
-				attachmentReader.Read(data, 0, data.Length);
+				attachmentReader.ReadExactly(data, 0, data.Length);
 			}
 		}
 
@@ -98,11 +99,13 @@ namespace Shared
 			SetPosition(pos);
 			if (!IsStreaming)
 			{
+				IsStreaming = true;
 				Thread h = new Thread(new ParameterizedThreadStart(AttachmentFileStreamerThread))
 				{
 					Name = "PTPoIP_Alias AttachmentFileStreamerThread",
 					IsBackground = true
 				};
+				streamerThread = h;
 				h.Start();
 			}
 		}
@@ -112,7 +115,6 @@ namespace Shared
 		{
 			FileLogLib.FileLog.Debug("Thread Start: AttachmentFileStreamerThread");
 
-			IsStreaming = true;
 			UpdateState();
 
 			// A ushort counter wraps to 0 after 65535 chunks, about 2 GB at this size.
@@ -125,6 +127,8 @@ namespace Shared
 			{
 				//Simulate actual stream
 				Thread.Sleep(throttlingDelayMs);
+				// A thread stopped and then replaced by a new start leaves the stream to the new one.
+				if (streamerThread != Thread.CurrentThread) { return; }
 
 				// The final chunk carries only the remaining bytes.
 				uint packetPayloadLength = (uint)((chunkPayloadSize < data.Length - attachmentPosition) ? chunkPayloadSize : data.Length - attachmentPosition);

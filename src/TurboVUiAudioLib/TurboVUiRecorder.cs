@@ -137,6 +137,7 @@ namespace TurboVUiAudioLib
 				catch (Exception ex)
 				{
 					FileLog.Error("VOIP_Recorder.StartRecording: " + ex.ToString());
+					IsRecording = false;
 					DisposeRecorder();
 					// Rethrowing the caught object this way drops the original stack trace from
 					// the rethrown exception.

@@ -16,6 +16,7 @@ namespace TurboVUiAudioLib
 		private int packetCounter;
 
 		private bool IsStreaming;
+		private Thread streamerThread;
 
 		private byte[] pcmData;
 
@@ -39,7 +40,8 @@ namespace TurboVUiAudioLib
 				}
 				WaveFormat = waveFileReader.Format;
 				pcmData = new byte[waveFileReader.Length];
-				waveFileReader.Read(pcmData, 0, pcmData.Length);
+				int read = 0, n;
+				while (read < pcmData.Length && (n = waveFileReader.Read(pcmData, read, pcmData.Length - read)) > 0) { read += n; }
 			}
 		}
 
@@ -54,11 +56,13 @@ namespace TurboVUiAudioLib
 			if (!IsStreaming)
 			{
 				// A second start while streaming only moves the position and starts no new thread.
+				IsStreaming = true;
 				Thread h = new Thread(new ParameterizedThreadStart(FileStreamerThread))
 				{
 					Name = "VOIP_Alvas FileStreamerThread",
 					IsBackground = true
 				};
+				streamerThread = h;
 				h.Start();
 			}
 		}
@@ -68,7 +72,6 @@ namespace TurboVUiAudioLib
 		{
 			FileLog.Debug("Thread Start: FileStreamerThread");
 
-			IsStreaming = true;
 			UpdateState();
 
 			packetCounter = 0;
@@ -82,6 +85,8 @@ namespace TurboVUiAudioLib
 			{
 				//Simulate actual stream
 				Thread.Sleep(delayMs);
+				// A thread stopped and then replaced by a new start leaves the stream to the new one.
+				if (streamerThread != Thread.CurrentThread) { return; }
 
 				// The last packet is shorter when fewer than 4000 bytes remain.
 				uint packetPayloadLength = (uint)((packetPayloadSize < pcmData.Length - recordingPosition) ? packetPayloadSize : pcmData.Length - recordingPosition);
@@ -105,10 +110,9 @@ namespace TurboVUiAudioLib
 			if (pos < 0.0f) { pos = 0.0f; }
 			if (pos > 1.0f) { pos = 1.0f; }
 
-			// Rounds to a whole sample so a seek never lands mid-sample; the sample here spans one
-			// channel's bytes only.
-			float sampleCount = pcmData.Length / (WaveFormat.BitsPerSample / 8);
-			recordingPosition = ((uint)(sampleCount * pos)) * (uint)(WaveFormat.BitsPerSample / 8);
+			// Rounds to a whole sample of every channel so a seek never lands mid-sample.
+			float sampleCount = pcmData.Length / (WaveFormat.Channels * WaveFormat.BitsPerSample / 8);
+			recordingPosition = ((uint)(sampleCount * pos)) * (uint)(WaveFormat.Channels * WaveFormat.BitsPerSample / 8);
 		}
 
 		/* Returns a value between 0.0f and 1.0f */
