@@ -100,13 +100,13 @@ namespace Shared
 			if (!IsStreaming)
 			{
 				IsStreaming = true;
-				Thread h = new Thread(new ParameterizedThreadStart(AttachmentFileStreamerThread))
+				Thread thread = new Thread(new ParameterizedThreadStart(AttachmentFileStreamerThread))
 				{
 					Name = "PTPoIP_Alias AttachmentFileStreamerThread",
 					IsBackground = true
 				};
-				streamerThread = h;
-				h.Start();
+				streamerThread = thread;
+				thread.Start();
 			}
 		}
 

@@ -125,8 +125,8 @@ namespace TurboVUiAudioLib
 					{
 						if (DeviceId == null) { throw new Exception("No input device selected"); }
 						// Always mono, whatever channel count the format holds.
-						Shared.AudioFormat h = Shared.AudioFormat.CreatePCM(AudioFormat.sampleRate, 1, (short)AudioFormat.bitsPerSample);
-						inputStream = DeviceId.CreateInputStream(h, bufferLen);
+						Shared.AudioFormat format = Shared.AudioFormat.CreatePCM(AudioFormat.sampleRate, 1, (short)AudioFormat.bitsPerSample);
+						inputStream = DeviceId.CreateInputStream(format, bufferLen);
 						inputStream.OnData += waveInRecorder_OnRecordData;
 						if (LogDebug) { FileLog.Debug("VOIP_Recorder.StartRecording()"); }
 

@@ -57,13 +57,13 @@ namespace TurboVUiAudioLib
 			{
 				// A second start while streaming only moves the position and starts no new thread.
 				IsStreaming = true;
-				Thread h = new Thread(new ParameterizedThreadStart(FileStreamerThread))
+				Thread thread = new Thread(new ParameterizedThreadStart(FileStreamerThread))
 				{
 					Name = "VOIP_Alvas FileStreamerThread",
 					IsBackground = true
 				};
-				streamerThread = h;
-				h.Start();
+				streamerThread = thread;
+				thread.Start();
 			}
 		}
 
