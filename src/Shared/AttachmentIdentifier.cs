@@ -25,7 +25,7 @@ namespace Shared
             if (((object)a != null) && ((object)b != null))
             {
                 // Users count as equal only when they are the same object.
-                return (object)a.user == (object)b.user && a.attachment_id == b.attachment_id;
+                return a.user == b.user && a.attachment_id == b.attachment_id;
             }
             else
             {
@@ -58,7 +58,7 @@ namespace Shared
         public override int GetHashCode()
         {
             // Adding as long avoids int overflow; throws if user is null.
-            return (((long)user.GetHashCode() + (long)attachment_id.GetHashCode()).GetHashCode());
+            return ((long)user.GetHashCode() + attachment_id.GetHashCode()).GetHashCode();
         }
 
         public override string ToString()

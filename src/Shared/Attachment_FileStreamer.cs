@@ -119,7 +119,6 @@ namespace Shared
 
 			// A ushort counter wraps to 0 after 65535 chunks, about 2 GB at this size.
 			packetCounter = 0;
-			int chunkPayloadSize = chunkSize;
 			// The number of milliseconds between sending chunks in order to provide a "throttling" of the data sent
 			int throttlingDelayMs = 10;
 
@@ -131,8 +130,8 @@ namespace Shared
 				if (streamerThread != Thread.CurrentThread) { return; }
 
 				// The final chunk carries only the remaining bytes.
-				uint packetPayloadLength = (uint)((chunkPayloadSize < data.Length - attachmentPosition) ? chunkPayloadSize : data.Length - attachmentPosition);
-				byte[] tmp = new byte[(int)packetPayloadLength];
+				uint packetPayloadLength = (uint)((chunkSize < data.Length - attachmentPosition) ? chunkSize : data.Length - attachmentPosition);
+				byte[] tmp = new byte[packetPayloadLength];
 				Array.Copy(data, attachmentPosition, tmp, 0, packetPayloadLength);
 
 				if (tmp.Length > 0)
@@ -156,7 +155,7 @@ namespace Shared
 			if (pos > 1.0f) { pos = 1.0f; }
 
 			// Unlike audio, any byte offset is fine here; no alignment is needed.
-			attachmentPosition = (uint)((float)data.Length * pos);
+			attachmentPosition = (uint)(data.Length * pos);
 		}
 
 		public void Stop()

@@ -71,7 +71,7 @@ namespace TurboVUiAudioLib
 			DeviceId = audio.GetDefaultInputDevice();
 
             // The DC offset filter needs the sample rate, so it is built once per format here.
-            filterCollection.Add(new DSPUtility.Filters.DCOffsetRemoveFilter((int)audioFormat.sampleRate)); 
+            filterCollection.Add(new DSPUtility.Filters.DCOffsetRemoveFilter(audioFormat.sampleRate)); 
 		}
 
 		~TurboVUiRecorder()

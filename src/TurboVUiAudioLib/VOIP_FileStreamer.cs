@@ -78,7 +78,7 @@ namespace TurboVUiAudioLib
 			// With 16 kHz 16-bit mono (32000 bytes/s), 4000-byte packets give 8 per second and a
 			// 125 ms delay, which matches real time.
 			int packetPayloadSize = 4000;
-			float packetsPerSecond = (float)WaveFormat.AverageBytesPerSecond / (float)packetPayloadSize;
+			float packetsPerSecond = (float)WaveFormat.AverageBytesPerSecond / packetPayloadSize;
 			int delayMs = (int)(1000 / packetsPerSecond);
 
 			while ((recordingPosition < pcmData.Length) && IsStreaming)
@@ -90,7 +90,7 @@ namespace TurboVUiAudioLib
 
 				// The last packet is shorter when fewer than 4000 bytes remain.
 				uint packetPayloadLength = (uint)((packetPayloadSize < pcmData.Length - recordingPosition) ? packetPayloadSize : pcmData.Length - recordingPosition);
-				byte[] tmp = new byte[(int)packetPayloadLength];
+				byte[] tmp = new byte[packetPayloadLength];
 				Array.Copy(pcmData, recordingPosition, tmp, 0, packetPayloadLength);
 
 				if (tmp.Length > 0)
@@ -118,7 +118,7 @@ namespace TurboVUiAudioLib
 		/* Returns a value between 0.0f and 1.0f */
 		public float GetPosition()
 		{
-			return (float)recordingPosition / (float)pcmData.Length;
+			return (float)recordingPosition / pcmData.Length;
 		}
 
 		/// <summary>
