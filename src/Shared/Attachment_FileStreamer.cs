@@ -45,20 +45,18 @@ namespace Shared
 			// A failed scale falls back to sending the original file.
 			if ((attachmentScaling != AttachmentResizing.None) && IsJPG)
             {
+				string tmpFile = getTempFileName(filePath);
+				FileLogLib.FileLog.Debug("Attachment_FileStreamer tmpFile:" + tmpFile);
+				if (attachment.ScaleAndRotateImage(filePath, tmpFile, exifRotate, attachmentScaling, width, height))
 				{
-					string tmpFile = getTempFileName(filePath);
-					FileLogLib.FileLog.Debug("Attachment_FileStreamer tmpFile:" + tmpFile);
-					if (attachment.ScaleAndRotateImage(filePath, tmpFile, exifRotate, attachmentScaling, width, height))
-					{
-						FileLogLib.FileLog.Debug("Attachment_FileStreamer ScaleAndRotateImage Success.");
-						_tempFile = tmpFile;
-						prepareReader(attachment, tmpFile);
-					}
-                    else
-                    {
-						FileLogLib.FileLog.Debug("Attachment_FileStreamer ScaleAndRotateImage Fail.");
-						prepareReader(attachment, filePath);
-					}
+					FileLogLib.FileLog.Debug("Attachment_FileStreamer ScaleAndRotateImage Success.");
+					_tempFile = tmpFile;
+					prepareReader(attachment, tmpFile);
+				}
+                else
+                {
+					FileLogLib.FileLog.Debug("Attachment_FileStreamer ScaleAndRotateImage Fail.");
+					prepareReader(attachment, filePath);
 				}
 			}
 			else

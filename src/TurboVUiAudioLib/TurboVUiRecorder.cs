@@ -64,7 +64,6 @@ namespace TurboVUiAudioLib
 
 			IsRecording = false;
 			AudioFormat = audioFormat;
-			IsRecording = false;
 			state = RECORDERSTATE.IDLE;
 			RecordOvertimeMs = 0;
 			this.keepMicOpen = keepMicOpen;
